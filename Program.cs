@@ -58,12 +58,13 @@ public static class Program
     {
         string[] words = line.Split(' ', 2);
         string[] names = words[0].Split('.');
+        string[] args = words.Skip(1).ToArray();
         bool taken = false;
         foreach (Component component in PlayerLoop.Live<Component>().ToList())
         {
             if (names.Length == 2 && component.GetType().Name == names[0])
             {
-                taken |= PlayerLoop.Call(component, names[1], words.Skip(1).ToArray());
+                taken |= PlayerLoop.Call(component, names[1], args);
             }
         }
         return taken;
