@@ -60,9 +60,13 @@ public static class Program
         string[] names = words[0].Split('.');
         string[] args = words.Skip(1).ToArray();
         bool taken = false;
+        if (names.Length != 2)
+        {
+            return false;
+        }
         foreach (Component component in PlayerLoop.Live<Component>().ToList())
         {
-            if (names.Length == 2 && component.GetType().Name == names[0])
+            if (component.GetType().Name == names[0])
             {
                 taken |= PlayerLoop.Call(component, names[1], args);
             }
