@@ -23,6 +23,8 @@ public class LoadMenu : MonoBehaviour
 
     public void LoadLvl()
     {
+        Time.timeScale = 1f;
+        isPaused = false;
         SceneManager.LoadScene(lvlName);
         Debug.Log("LoadLevel");
     }

@@ -222,9 +222,9 @@ public class test : MonoBehaviour
             else
             {
                 p2Hp -= damage;
-                // Health is mapped against a fixed 15, not maxHP; with 15 max and 3 damage, 12
-                // health gives a bar scale of 0.8. Below 0 it clamps to 0.
-                float curHP = Mathf.InverseLerp(0, 15, p2Hp);
+                // Health is mapped against maxHP; with 15 max and 3 damage, 12 health gives a bar
+                // scale of 0.8. Below 0 it clamps to 0.
+                float curHP = Mathf.InverseLerp(0, maxHP, p2Hp);
                 healthBarP2.transform.localScale = new Vector3(curHP, 1, 1);
                 print("hit");
                 PlaySound("Axe_Hit01");
@@ -272,7 +272,7 @@ public class test : MonoBehaviour
             else
             {
                 p1Hp -= damage;
-                float curHP = Mathf.InverseLerp(0, 15, p1Hp);
+                float curHP = Mathf.InverseLerp(0, maxHP, p1Hp);
                 healthBarP1.transform.localScale = new Vector3(curHP, 1, 1);
                 print("hit");
                 PlaySound("Axe_Hit02");

@@ -115,6 +115,9 @@ public class DuelTests
         Assert.Equal(0f, Time.timeScale);
         Program.Step("LoadMenu.PauseGame");
         Assert.Equal(1f, Time.timeScale);
+        Program.Step("LoadMenu.PauseGame");
+        Program.Step("LoadMenu.LoadLvl");
+        Assert.Equal(1f, Time.timeScale);
         Program.Run(new StringReader("LoadMenu.QuitGame\nLoadMenu.LoadLvl\n"));
         Assert.Equal("Quit", Said().Last());
     }
