@@ -64,10 +64,8 @@ public class test : MonoBehaviour
         if (p2Hp <= 0 || p1Hp <= 0)
         {
             winScreen.SetActive(true);
-            string winner;
-            if (p2Hp > p1Hp) { winner = "Player 2 won"; }
-            else { winner = "Player 1 won"; }
-            winText.text = winner;
+            if (p2Hp > p1Hp) { winText.text = "Player 2 won"; }
+            else { winText.text = "Player 1 won"; }
         }
 
 
